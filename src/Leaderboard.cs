@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Signs in if needed; when signed in it only logs and opens no leaderboard UI.
+/// </summary>
+public class Leaderboard : MonoBehaviour
+{
+    public void ShowLeaderboard()
+    {
+        if (Social.localUser.authenticated)
+        {
+            Debug.LogWarning("Authenticated, requesting leaderboard");
+            Debug.LogWarning("Show Leaderboard");
+        }
+        else
+        {
+            Social.localUser.Authenticate((bool success) =>
+            {
+                if (success)
+                {
+                    Debug.LogWarning("Login successful!");
+                }
+                else
+                {
+                    Debug.LogWarning("Failed to sign in with Google Play Games.");
+                }
+            });
+        }
+    }
+}
