@@ -74,9 +74,9 @@ public class Figure : MonoBehaviour
     public void Place()
     {
         StopAllCoroutines();
+        Events.AddToScore(chips.Length);
         PlaceChipsOnField();
         animator.SetTrigger("Place");
-        Events.AddToScore(chips.Length);
         for (int i = 0; i < chips.Length; i++)
         {
             GameObject chip = chips[i];
