@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Signs in if needed; when signed in it only logs and opens no leaderboard UI.
+/// Signs in if needed; when signed in it shows the leaderboard.
 /// </summary>
 public class Leaderboard : MonoBehaviour
 {
@@ -11,6 +11,7 @@ public class Leaderboard : MonoBehaviour
         {
             Debug.LogWarning("Authenticated, requesting leaderboard");
             Debug.LogWarning("Show Leaderboard");
+            Social.ShowLeaderboardUI();
         }
         else
         {

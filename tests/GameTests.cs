@@ -28,9 +28,13 @@ public class GameTests : GameTest
     /// </summary>
     static void Deal(string shape) => Object.FindObjectOfType<Spawner>().figures = new[] { Scenes.Shape(shape) };
 
+    /// <summary>
+    /// Nine 3×3 squares leave no room for another: the game ends with 81.
+    /// </summary>
     static void PlayNineSquaresToGameOver()
     {
-        StartGame("Square 3");
+        Deal("Square 3");
+        Player.Tap("Play");
         for (int i = 0; i < 9; i++) Player.Drag(i % 3, i % 3 * 3, i / 3 * 3);
     }
 
@@ -164,6 +168,7 @@ public class GameTests : GameTest
     [Fact]
     public void WhenNoShapeFitsTheEndPanelShowsTheFinalScoreAndItIsReported()
     {
+        Start();
         PlayNineSquaresToGameOver();
         Assert.False(Shown("Game panel"));
         Assert.Equal("81", Text("Final score"));
@@ -289,12 +294,17 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void LeaderboardSignsInWhenSignedOut()
+    public void LeaderboardSignsInWhenSignedOutElseShowsTheReportedScore()
     {
         Scenes.Register();
         Engine.LoadScene(1);
         Player.Tap("Leaderboard");
         Assert.True(Social.localUser.authenticated);
+        PlayNineSquaresToGameOver();
+        Player.Tap("Continue");
+        Player.Tap("Menu");
+        Player.Tap("Leaderboard");
+        Assert.Contains("Leaderboard LEADERBOARD_ID: 81", console.ToString());
     }
 
     [Fact]

@@ -76,6 +76,14 @@ namespace UnityEngine
             callback(true);
         }
 
+        /// <summary>
+        /// Lists, as the service's screen would, the scores that ReportScore was given this run.
+        /// </summary>
+        public static void ShowLeaderboardUI()
+        {
+            foreach (var board in scores) Console.WriteLine($"Leaderboard {board.Key}: {string.Join(", ", board.Value)}");
+        }
+
         public static void ReportProgress(string achievement, double progress, Action<bool> callback)
         {
             achievements[achievement] = progress;
