@@ -24,7 +24,7 @@ public static class Player
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (words.FirstOrDefault())
         {
-            case "tap" when words.Length == 2: Tap(words[1]); break;
+            case "tap" when words.Length > 1: Tap(string.Join(' ', words.Skip(1))); break;
             case "drag" when words.Length == 4: Drag(int.Parse(words[1]), int.Parse(words[2]), int.Parse(words[3])); break;
             case "key" when words.Length == 2 && words[1] == "escape": Escape(); break;
             case "wait" when words.Length == 2: Engine.Run(float.Parse(words[1])); break;

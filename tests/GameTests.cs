@@ -321,8 +321,8 @@ public class GameTests : GameTest
     public void TheReviveLinkOpensItsLinkAndStoresThatItWasPressed()
     {
         StartGame();
-        Player.Tap("Give up");
-        Player.Tap("Revive link");
+        Player.Command("tap Give up");
+        Player.Command("tap Revive link");
         Assert.Contains("Opened link: https://example.com/revive", console.ToString());
         Assert.Equal(1, PlayerPrefs.GetInt("ReviveButtonPressed"));
     }
