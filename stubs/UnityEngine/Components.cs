@@ -91,7 +91,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => triggers.Add(name);
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
         internal void Step()
         {

@@ -55,8 +55,8 @@ namespace UnityEngine
         public static void LoadScene(int index)
         {
             building = true;
-            try { scenes[index](); }
-            finally { building = false; }
+            scenes[index]();
+            building = false;
             foreach (var go in objects.Where(g => g.transform.parent == null && g.activeSelf).ToArray()) Activate(go);
         }
 
@@ -73,8 +73,8 @@ namespace UnityEngine
                     b.started = true;
                     Send(b, "Start");
                 }
-            foreach (var b in Running<MonoBehaviour>().ToArray()) if (b.on) Send(b, "FixedUpdate");
-            foreach (var b in Running<MonoBehaviour>().ToArray()) if (b.on) Send(b, "Update");
+            foreach (var message in new[] { "FixedUpdate", "Update" })
+                foreach (var b in Running<MonoBehaviour>().ToArray()) if (b.on) Send(b, message);
             foreach (var c in coroutines.ToArray()) if (c.Due) c.Step();
             coroutines.RemoveAll(c => c.stopped);
             foreach (var a in Running<Animator>().ToArray()) if (a.on) a.Step();
@@ -224,7 +224,7 @@ namespace UnityEngine
         public static float deltaTime => 0.02f;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {
