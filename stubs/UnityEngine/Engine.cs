@@ -133,7 +133,7 @@ namespace UnityEngine
             foreach (var b in go.components.OfType<Behaviour>().Where(b => b.on).ToArray())
             {
                 b.on = false;
-                foreach (var c in coroutines.Where(c => c.owner == b)) c.stopped = true;
+                (b as MonoBehaviour)?.StopAllCoroutines();
                 Send(b, "OnDisable");
             }
             foreach (var child in go.transform.children.ToArray())
