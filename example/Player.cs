@@ -99,18 +99,23 @@ public static class Player
         foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
         {
             if (go.GetComponent<Node>() != null || go.GetComponent<Chip>() != null) continue;
-            if (go.GetComponent<Text>() != null) Console.WriteLine($"{go.name}: \"{go.GetComponent<Text>().text}\"");
-            Sprite sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
-            if (go.GetComponent<Image>() != null || go.GetComponent<SpriteRenderer>() != null) Console.WriteLine($"{go.name}: [{sprite?.name}]");
+            Text text = go.GetComponent<Text>();
+            Image image = go.GetComponent<Image>();
+            SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+            if (text != null) Console.WriteLine($"{go.name}: \"{text.text}\"");
+            if (image != null || renderer != null) Console.WriteLine($"{go.name}: [{(image != null ? image.sprite : renderer.sprite)?.name}]");
         }
         Console.WriteLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.gameObject.name)));
         var board = Board();
-        if (board != null) Console.WriteLine(string.Join(Environment.NewLine, board));
-        for (int slot = 0; slot < 3 && board != null; slot++)
+        if (board != null)
         {
-            var figure = Offered(slot);
-            var cells = figure == null ? "empty" : string.Join(" ", figure.points.Select(p => $"{p.x},{p.y}"));
-            Console.WriteLine($"Spot {slot}: {(figure == null ? "" : figure.gameObject.name + " ")}{cells}");
+            Console.WriteLine(string.Join(Environment.NewLine, board));
+            for (int slot = 0; slot < 3; slot++)
+            {
+                var figure = Offered(slot);
+                var cells = figure == null ? "empty" : string.Join(" ", figure.points.Select(p => $"{p.x},{p.y}"));
+                Console.WriteLine($"Spot {slot}: {(figure == null ? "" : figure.gameObject.name + " ")}{cells}");
+            }
         }
         var sources = UnityEngine.Object.FindObjectsOfType<AudioSource>();
         Console.WriteLine($"Sounds muted: {sources.Count(s => s.mute)} of {sources.Length}");
