@@ -16,6 +16,15 @@ public class GameTests : GameTest
         Engine.Run(3);
     }
 
+    /// <summary>
+    /// The program ends and starts again on the same prefs file.
+    /// </summary>
+    void RestartProgram()
+    {
+        Engine.Reset(prefs);
+        Start();
+    }
+
     static void StartGame(string shape = null)
     {
         Start();
@@ -181,8 +190,7 @@ public class GameTests : GameTest
         StartGame("Square 2");
         Player.Drag(0, 0, 0);
         Assert.Equal("4", Text("Best"));
-        Engine.Reset(prefs);
-        Start();
+        RestartProgram();
         Assert.Equal("4", Text("Top"));
         Player.Tap("Play");
         Assert.Equal("0", Text("Score"));
@@ -267,8 +275,7 @@ public class GameTests : GameTest
         Player.Tap("Mode");
         Assert.Equal("night", Sprite("Background"));
         Assert.Equal("night line", Sprite("Line top"));
-        Engine.Reset(prefs);
-        Start();
+        RestartProgram();
         Assert.Equal("night", Sprite("Background"));
         Player.Tap("Mode");
         Assert.Equal("day", Sprite("Background"));
@@ -284,8 +291,7 @@ public class GameTests : GameTest
         Assert.True(GameObject.Find("Play").GetComponent<AudioSource>().mute);
         Player.Tap("Play");
         Assert.All(Object.FindObjectsOfType<AudioSource>(), source => Assert.True(source.mute));
-        Engine.Reset(prefs);
-        Start();
+        RestartProgram();
         Engine.Frame();
         Assert.Equal("sound off", Sprite("Sound"));
         Player.Tap("Sound");
