@@ -51,9 +51,9 @@ public static class Player
 
     /// <summary>
     /// Touches the shape at the spot, moves the finger so the shape's lower-left cell lies over the
-    /// board cell, lets go, and lets the game settle.
+    /// board cell, lets go, and lets the game settle; each move takes that many seconds.
     /// </summary>
-    public static void Drag(int slot, int column, int row)
+    public static void Drag(int slot, int column, int row, float seconds = 1)
     {
         var figure = Offered(slot);
         if (figure == null)
@@ -66,9 +66,9 @@ public static class Player
         Touch(position + Vector3.Scale(figure.transform.localScale, box.offset), TouchPhase.Began);
         Engine.Frame();
         Touch(new Vector3(column - 4.5f, row - 4.5f - 1.5f, 0) - offset, TouchPhase.Moved);
-        Engine.Run(1);
+        Engine.Run(seconds);
         Input.touches = new Touch[0];
-        Engine.Run(1);
+        Engine.Run(seconds);
     }
 
     static void Touch(Vector3 world, TouchPhase phase)

@@ -68,11 +68,16 @@ public class Node : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Takes the chip and delay at the start, so a chip placed on the cell during the wait stays.
+    /// </summary>
     private IEnumerator Delay()
     {
+        GameObject chip = this.chip;
+        float delay = this.delay;
+        // Reset so the next flag starts with no leftover delay.
+        this.delay = 0;
         yield return new WaitForSeconds(delay);
         chip.GetComponent<Chip>().StartDestroyAnimation(delay);
-        // Reset so the next flag starts with no leftover delay.
-        delay = 0;
     }
 }

@@ -158,6 +158,18 @@ public class GameTests : GameTest
             ".........#", ".........#", ".........#", "..........", ".........." }, Player.Board());
         Assert.All(row, chip => Assert.True(chip == null));
         Assert.Equal(pitches.Select(sound => sound.pitch).Distinct().Order(), pitches.Select(sound => sound.pitch));
+
+        // A shape dropped on cells whose delayed clear has not yet run keeps its chips.
+        Deal("Line 5 across");
+        Player.Drag(1, 0, 7);
+        Player.Drag(2, 3, 7);
+        Player.Drag(0, 0, 0);
+        Player.Drag(1, 5, 0, 0.1f);
+        var chips = Enumerable.Range(0, 5).Select(i => Player.Offered(2).transform.GetChild(i).gameObject).ToArray();
+        Player.Drag(2, 5, 0, 0.1f);
+        Engine.Run(1);
+        Assert.Equal(".....#####", Player.Board()[9]);
+        Assert.All(chips, chip => Assert.True(chip != null));
     }
 
     [Fact]
