@@ -15,7 +15,7 @@ public class SplashScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {   
-        newbyLanguage = Resources.Load("Localization/" + DetectLanguage() + ".xml") as TextAsset;
+        newbyLanguage = Resources.Load("Localization/" + DetectLanguage()) as TextAsset;
         // Russian and Ukrainian systems get the Russian preview; everything else gets English.
         if(DetectLanguage() == "Russian" || DetectLanguage() == "Ukrainian") {
             img.sprite = ruPreview;

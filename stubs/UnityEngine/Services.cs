@@ -105,12 +105,14 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>
-        /// Reads a text file under the Resources folder; null when there is none.
+        /// Reads a text file under the Resources folder, named as the engine names it: without its
+        /// extension; null when there is none.
         /// </summary>
         public static Object Load(string path)
         {
-            string file = Path.Combine("Resources", path);
-            return File.Exists(file) ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
+            string folder = Path.Combine("Resources", Path.GetDirectoryName(path));
+            string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            return file != null ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
         }
     }
 
