@@ -8,12 +8,12 @@ public static class Events
     /// <summary>
     /// Raised after a figure lands, with the cells it took.
     /// </summary>
-    public delegate void FigurePlaced(Figure figure, Vector2[] placePositon);
+    public delegate void FigurePlaced(Figure figure, Vector2[] placePosition);
     public static event FigurePlaced OnFigurePlaced;
-    public static void PlaceFigure(Figure figure, Vector2[] placePositon)
+    public static void PlaceFigure(Figure figure, Vector2[] placePosition)
     {
         if (OnFigurePlaced != null)
-            OnFigurePlaced(figure, placePositon);
+            OnFigurePlaced(figure, placePosition);
     }
 
     /// <summary>
