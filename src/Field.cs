@@ -91,17 +91,16 @@ public class Field : MonoBehaviour
     {
         for (int x = 0; x < xSize; x++)
         {
-            // Despite its name, stays true only if no cell in the column is empty.
-            bool emptySpace = true;
+            bool isFull = true;
 
             for (int y = 0; y < ySize; y++)
             {
                 if (nodeField[x, y].isEmpty)
-                    emptySpace = false;
+                    isFull = false;
 
             }
 
-            if (emptySpace)
+            if (isFull)
             {
                 for (int y = 0; y < ySize; y++)
                 {
@@ -121,17 +120,17 @@ public class Field : MonoBehaviour
     {
         for (int y = 0; y < ySize; y++)
         {
-            bool emptySpace = true;
+            bool isFull = true;
 
             // Uses ySize as the x bound; that holds only while the board is square.
             for (int x = 0; x < ySize; x++)
             {
                 if (nodeField[x, y].isEmpty)
-                    emptySpace = false;
+                    isFull = false;
 
             }
 
-            if (emptySpace)
+            if (isFull)
             {
                 for (int x = 0; x < xSize; x++)
                 {
