@@ -47,7 +47,7 @@ public class Field : MonoBehaviour
             {
                 // Subtracting 4.5 centers the grid on the origin, so cell (0,0) sits at
                 // (-4.5,-4.5) and (9,9) at (4.5,4.5).
-                GameObject node = Instantiate(nodePrefab, new Vector3(x - 4.5f, y - 4.5f, 0), transform.rotation) as GameObject;
+                GameObject node = Instantiate(nodePrefab, new Vector3(x - 4.5f, y - 4.5f, 0), transform.rotation);
                 node.transform.parent = container;
                 nodeField[x, y] = node.GetComponent<Node>();
             }
@@ -74,7 +74,7 @@ public class Field : MonoBehaviour
                 {
                     // On the first filled cell, stop trying this position; reaching the last
                     // offset means every cell was empty.
-                    if (!(nodeField[x + (int)figure[i].x, y + (int)figure[i].y]).isEmpty)
+                    if (!nodeField[x + (int)figure[i].x, y + (int)figure[i].y].isEmpty)
                         break;
                     else if (i == figure.Length - 1)
                         return true;
@@ -122,8 +122,7 @@ public class Field : MonoBehaviour
         {
             bool isFull = true;
 
-            // Uses ySize as the x bound; that holds only while the board is square.
-            for (int x = 0; x < ySize; x++)
+            for (int x = 0; x < xSize; x++)
             {
                 if (nodeField[x, y].isEmpty)
                     isFull = false;
