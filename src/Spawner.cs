@@ -18,7 +18,7 @@ public class Spawner : MonoBehaviour
         // Assumes three spawn spots and an array of at least three slots.
         for (int i = 0; i < 3; i++)
         {
-            GameObject figure = Instantiate(GetRandomFigure()) as GameObject;
+            GameObject figure = Instantiate(GetRandomFigure());
             figure.GetComponent<Figure>().Initialize(GetRandomChip(), spawnSpots[i]);
             spawnedFigures[i] = figure.GetComponent<Figure>();
         }
