@@ -152,9 +152,8 @@ public class Figure : MonoBehaviour
         if (followInput)
         {
             
-            Vector3 pos = Vector3.zero;
             // The figure keeps its spawn offset and sits 1.5 units above the pointer.
-            pos = Camera.main.ScreenToWorldPoint(Input.mousePosition) + offset + Vector3.up * 1.5f;
+            Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition) + offset + Vector3.up * 1.5f;
             pos.z = 0f;
             transform.position = Vector3.Lerp(transform.position, pos, Time.deltaTime * 20);
         }

@@ -21,8 +21,7 @@ public class MainMenu : MonoBehaviour
         anim.GetComponent<AudioSource>().Play();
         anim.SetTrigger("Play");
 
-        float delay = 0.4f;
-        StartCoroutine(StartDelay(delay));
+        StartCoroutine(StartDelay(0.4f));
     }
 
     /// <summary>
