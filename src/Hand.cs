@@ -14,9 +14,9 @@ public class Hand : MonoBehaviour
         {
             if(Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                Vector2 ray = Input.GetTouch(0).position;
-                ray = Camera.main.ScreenToWorldPoint(ray);
-                RaycastHit2D hit = Physics2D.Raycast(ray, Vector2.zero);
+                Vector2 point = Input.GetTouch(0).position;
+                point = Camera.main.ScreenToWorldPoint(point);
+                RaycastHit2D hit = Physics2D.Raycast(point, Vector2.zero);
                 if (hit.collider != null && hit.collider.tag == "Figure")
                 {
                     grabbedFigure = hit.collider.GetComponent<Figure>();
