@@ -181,9 +181,9 @@ public class Level : MonoBehaviour
     void DestroyField()
     {
         field.DestroyField();
-        foreach (var i in spawnedFigures)
+        foreach (var figure in spawnedFigures)
         {
-            if (i != null) Destroy(i.gameObject);
+            if (figure != null) Destroy(figure.gameObject);
         }
     }
 }
